@@ -382,8 +382,9 @@ public class CarParkGameRule : MonoBehaviour
 			           Main.Sington().GetNowLevelData(level).money;
 			Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = star;
 		}
-		// The next level is unlocked on every win, even with no stars.
-		Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+		// The next level, where there is one, is unlocked on every win, even with no stars.
+		if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+			Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
 
 		float totalTrashValue = 0;
 		// Trash is counted as delivered mission trash when the factory park area exists, and

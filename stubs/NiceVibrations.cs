@@ -1,0 +1,2 @@
+// Stand-in for Nice Vibrations (MoreMountains.NiceVibrations): Coins.cs imports it and calls nothing.
+namespace MoreMountains.NiceVibrations { }
