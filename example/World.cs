@@ -39,6 +39,11 @@ public static class World
         Engine.Scene("Loading", () => Make<Loading>("Loading"));
         Engine.Scene("Day", GameScene);
         Engine.Scene("Night", GameScene);
+        Engine.Scene("Cover", CoverScene);
+        foreach (string scene in new[] { "LevelSelect", "Garage", "Shop", "Help" })
+        {
+            Engine.Scene(scene, () => Place(scene));
+        }
     }
 
     /// <summary>
@@ -72,6 +77,17 @@ public static class World
         tween.tweenName = name;
         tween.gameObject.SetActive(active);
         return tween;
+    }
+
+    /// <summary>
+    /// An inactive panel whose content shows and hides by the name.
+    /// </summary>
+    static GameObject Panel(string name, Component parent)
+    {
+        Transform panel = Place(name + "Panel", parent);
+        Tween(name, panel, false);
+        panel.gameObject.SetActive(false);
+        return panel.gameObject;
     }
 
     static TrashcanConnectInfo Bin(float weight)
@@ -171,10 +187,14 @@ public static class World
         ui.carSpeedText = Make<Text>("CarSpeed", ui);
         ui.infoText = Tween("ShowInfo", ui).gameObject.AddComponent<Text>();
         Tween("SubTime", ui, false);
-        ui.pause = Tween("Pause", ui, false).gameObject;
-        ui.fail = Tween("Fail", ui, false).gameObject;
-        UITween win = Tween("win", ui, false);
-        ui.win = win.gameObject;
+        ui.pause = Panel("Pause", ui);
+        for (int i = 0; i < 3; i++)
+        {
+            Make<CtrlChoose>("Choose" + i, ui.pause.transform).buttonType = i;
+        }
+        ui.fail = Panel("Fail", ui);
+        ui.win = Panel("win", ui);
+        Transform win = ui.win.transform;
         foreach (string part in new[] { "Star1", "Star2", "Star3", "winOver", "ToBuyNewCar" })
         {
             Tween(part, win, false);
@@ -189,5 +209,16 @@ public static class World
         ui.blackmask = Place("BlackMask", ui).gameObject;
         ui.clearTrashButton = Make<Button>("ClearTrashButton", ui);
         ui.ctrls = new[] { Place("Ctrl0", ui).gameObject, Place("Ctrl1", ui).gameObject, Place("Ctrl2", ui).gameObject };
+    }
+
+    static void CoverScene()
+    {
+        Cover cover = Make<Cover>("Cover");
+        cover.sound = Make<Toggle>("Sound", cover);
+        cover.music = Make<Toggle>("Music", cover);
+        Tween("Cover", cover, false);
+        Tween("Setting", cover, false);
+        Coins coins = Make<Coins>("Coins", cover);
+        coins.text = coins.gameObject.AddComponent<Text>();
     }
 }
