@@ -16,9 +16,8 @@ public class TrashcanBarrier : MonoBehaviour
         if (trashes.Count <= 0)
             return;
 
-        // The integer Range excludes its upper bound, so the last item is never picked; with a
-        // single item the result is 0.
-        int index = UnityEngine.Random.Range(0, trashes.Count - 1);
+        // The integer Range excludes its upper bound, so every item can be picked.
+        int index = UnityEngine.Random.Range(0, trashes.Count);
         if (index < trashes.Count)
         {
             trashes[index].SetActive(true);

@@ -44,9 +44,8 @@ public class TrashcanControl : MonoBehaviour
         if (trashes.Count <= 0)
             return;
 
-        // The upper bound is exclusive, so the last trash variant is never chosen unless it is the
-        // only one.
-        int index = UnityEngine.Random.Range(0, trashes.Count - 1);
+        // The upper bound is exclusive, so every trash variant can be chosen.
+        int index = UnityEngine.Random.Range(0, trashes.Count);
         for (int i = trashes.Count - 1; i >= 0; i--)
         {
             if (i == index)

@@ -204,6 +204,11 @@ public class MenuTests
         cover.OnSetting();
         World.Run(0.5f);
         Assert.False(Shown("Setting"));
+        cover.OnSetting();
+        cover.OnCloseSetting();
+        World.Run(0.5f);
+        cover.OnSetting();
+        Assert.True(Shown("Setting"));
 
         cover.OnPlayer();
         AssertLoadsThroughLoading("Help");
