@@ -11,6 +11,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661 // identity stays by reference, as in Unity
     public class Object
     {
         internal bool destroyed;
@@ -225,8 +226,6 @@ namespace UnityEngine
             float distance = Distance(current, target);
             return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
         }
-
-        public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
     /// <summary>Plain Euler angles: nothing in the game composes rotations.</summary>
@@ -268,7 +267,7 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
 
-        public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+        public static int Range(int min, int max) { return random.Next(min, max); }
     }
 
     public static class Time

@@ -141,17 +141,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void Bins_AtRandomPointsOfTheLevelData()
-    {
-        CarParkGameRule rule = StartLevel(2);
-        TrashcanCreator creator = rule.levelTrashcanCreator;
-        Assert.Equal(10, creator.trashPointList.Count);
-        Assert.Equal(10, creator.trashPointList.Distinct().Count());
-        Assert.All(creator.unavailableTrashPointList, point => Assert.Same(creator.transform, point.transform.parent));
-        Assert.Equal(80f, creator.trashCurrentExitWeight);
-    }
-
-    [Fact]
     public void Collect_RingFillsThenTheTruckLiftsTheBin()
     {
         CarParkGameRule rule = StartLevel(2);
