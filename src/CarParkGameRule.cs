@@ -289,8 +289,8 @@ public class CarParkGameRule : MonoBehaviour
 
 	void ShowFail()
 	{
-		// The fail screen stops the game clock, and the menu, reset and level-select handlers set
-		// it back to 1.
+		// The fail screen stops the game clock, and the handlers that leave the level set it back
+		// to 1.
 		Time.timeScale = 0;
 		uiCtrl.OpenFail();
 	}
@@ -679,6 +679,7 @@ public class CarParkGameRule : MonoBehaviour
 
 	public void OnNextLevel()
 	{
+		Time.timeScale = 1;
 		// After the last level, a missing next-level entry sends the player to the cover scene
 		// instead.
 		if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
@@ -692,6 +693,7 @@ public class CarParkGameRule : MonoBehaviour
 
 	public void OnGarage()
 	{
+		Time.timeScale = 1;
 		Loading.LoadScene("Garage", "Loading");
 	}
 

@@ -72,8 +72,8 @@ public class MenuTests
             (rule => rule.OnMenu(), 2, "Cover", 1f),
             (rule => rule.OnLevelSelect(), 2, "LevelSelect", 1f),
             (rule => rule.OnReset(), 2, "Night", 1f),
-            (rule => rule.OnGarage(), 2, "Garage", 0f),
-            (rule => rule.OnNextLevel(), 4, "Cover", 0f),
+            (rule => rule.OnGarage(), 2, "Garage", 1f),
+            (rule => rule.OnNextLevel(), 4, "Cover", 1f),
         };
         foreach (var way in ways)
         {
