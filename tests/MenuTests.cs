@@ -67,13 +67,13 @@ public class MenuTests
     [Fact]
     public void Leave_EachWayReachesItsSceneThroughLoading()
     {
-        var ways = new (Action<CarParkGameRule> leave, int level, string scene, float timeScale)[]
+        var ways = new (Action<CarParkGameRule> leave, int level, string scene)[]
         {
-            (rule => rule.OnMenu(), 2, "Cover", 1f),
-            (rule => rule.OnLevelSelect(), 2, "LevelSelect", 1f),
-            (rule => rule.OnReset(), 2, "Night", 1f),
-            (rule => rule.OnGarage(), 2, "Garage", 1f),
-            (rule => rule.OnNextLevel(), 4, "Cover", 1f),
+            (rule => rule.OnMenu(), 2, "Cover"),
+            (rule => rule.OnLevelSelect(), 2, "LevelSelect"),
+            (rule => rule.OnReset(), 2, "Night"),
+            (rule => rule.OnGarage(), 2, "Garage"),
+            (rule => rule.OnNextLevel(), 4, "Cover"),
         };
         foreach (var way in ways)
         {
@@ -81,7 +81,7 @@ public class MenuTests
             CarParkGameRule rule = LevelTests.StartLevel(way.level);
             rule.ShowPause();
             way.leave(rule);
-            Assert.Equal(way.timeScale, Time.timeScale);
+            Assert.Equal(1f, Time.timeScale);
             AssertLoadsThroughLoading(way.scene);
         }
         Assert.Equal(4, Main.Sington().GetUserData().nowlevel);
