@@ -52,7 +52,7 @@ public class TrashRandom : MonoBehaviour {
                 {
                     GameObject newBin = (GameObject)Instantiate(trashTypes[i], trashTypes[i].transform.position, trashTypes[i].transform.rotation);
                     newBin.transform.parent = null;
-                    newBin.gameObject.SetActive(true);
+                    newBin.SetActive(true);
                 }
             }
         }

@@ -44,8 +44,7 @@ public class TrashcanCreator : MonoBehaviour
     void Start()
     {
         NotificationCenter.DefaultCenter.AddObserver(this, "TrashcanCurrentTotalWeightChange");
-        GDELevelDataData levelData = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);
-        currentLevelData = levelData;
+        currentLevelData = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);
 
         // Spawn points are rebuilt only when none survive the null cleanup, so points set in the
         // editor take precedence.
@@ -78,10 +77,10 @@ public class TrashcanCreator : MonoBehaviour
         {
             if (transform.GetChild(i).name.Contains("ParkArea"))
             {
-                var go = transform.GetChild(i).gameObject.GetComponent<ParkArea>();
-                if (go != null)
+                var parkArea = transform.GetChild(i).gameObject.GetComponent<ParkArea>();
+                if (parkArea != null)
                 {
-                    trashFactoryTargetParkArea.Add(go);
+                    trashFactoryTargetParkArea.Add(parkArea);
                 }
             }
         }
@@ -189,8 +188,7 @@ public class TrashcanCreator : MonoBehaviour
     public static TrashcanCreator LoadLevelTrashcanCreator(int level)
     {
         GameObject loadLevelMap = (GameObject) Resources.Load("Level/Level" + level);
-        GameObject levelMapBin = (GameObject) loadLevelMap;
-        return levelMapBin.GetComponent<TrashcanCreator>();
+        return loadLevelMap.GetComponent<TrashcanCreator>();
     }
 
     public bool GetIsDayTime()
