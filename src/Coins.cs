@@ -54,7 +54,7 @@ public class Coins : MonoBehaviour
     public static string ToSeparatedNumber(string targetString, int targetSeparatedCount = 3, string targetSeparatedString = ",")
     {
         string result = targetString;
-        int temp = 0;
+        int digitCount = 0;
         int index = targetString.LastIndexOf(".");
         if(index == -1)
         {
@@ -62,10 +62,10 @@ public class Coins : MonoBehaviour
         }
         for (int i = index - 1; i >= 0; i--)
         {
-            temp ++;
-            if(temp % targetSeparatedCount == 0 && temp != 0 && i != 0)
+            digitCount ++;
+            if(digitCount % targetSeparatedCount == 0 && digitCount != 0 && i != 0)
             {
-                Debug.Log("temp : " + temp.ToString() + " Index : " + i.ToString());
+                Debug.Log("temp : " + digitCount.ToString() + " Index : " + i.ToString());
                 result = result.Insert(i , targetSeparatedString);
             }
         }
