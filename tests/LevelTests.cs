@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1 to 7: a level as the example starts and plays it.
+/// A level as the example starts and plays it.
 /// </summary>
 public class LevelTests
 {

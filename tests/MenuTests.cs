@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 14: pause and leave, camera, control scheme, level tips, riding, cover and coins.
+/// Pause and leave, camera, control scheme, level tips, riding, cover and coins.
 /// </summary>
 public class MenuTests
 {

@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 15 to 18: colour door, decorative bin, trash variants and the level design tools, on the
-/// few objects a scene would give them.
+/// Colour door, decorative bin, trash variants and the level design tools, on the few objects a
+/// scene would give them.
 /// </summary>
 public class PartsTests
 {
